@@ -17,6 +17,12 @@ namespace CitizenFX.Core
             Y = y;
             Z = z;
         }
+
+        public static float Distance(Vector3 a, Vector3 b)
+        {
+            float x = a.X - b.X, y = a.Y - b.Y, z = a.Z - b.Z;
+            return (float)Math.Sqrt(x * x + y * y + z * z);
+        }
     }
 
     public enum PedHash : uint
