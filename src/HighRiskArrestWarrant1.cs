@@ -142,6 +142,7 @@ namespace HighRiskArrestWarrantCallout1
             suspect9.Task.PerformSequence(attack);
             suspect10.Task.PerformSequence(attack);
             suspect11.Task.PerformSequence(attack);
+            attack.Dispose();
         }
 
         private void DrawSubtitle(string message, int dur)

@@ -69,7 +69,7 @@ public class CalloutTests
         foreach (var suspect in callout.Peds)
         {
             var sequence = suspect.Task.Sequence;
-            Assert.True(sequence.IsClosed);
+            Assert.True(sequence.IsClosed && sequence.IsDisposed);
             var shoot = Assert.Single(sequence.AddTask.Added);
             Assert.Same(officer, shoot.Target);
             Assert.Equal(-1, shoot.Duration);

@@ -111,14 +111,21 @@ namespace CitizenFX.Core
         }
     }
 
-    public class TaskSequence
+    // Disposing frees the game's sequence slot; peds already performing it go on.
+    public class TaskSequence : IDisposable
     {
         public readonly Tasks AddTask = new Tasks();
         public bool IsClosed;
+        public bool IsDisposed;
 
         public void Close()
         {
             IsClosed = true;
+        }
+
+        public void Dispose()
+        {
+            IsDisposed = true;
         }
     }
 }
